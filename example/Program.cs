@@ -45,10 +45,12 @@ public static class Program
 				Engine.drawn.ForEach(Console.WriteLine);
 				break;
 			case "objects":
+				Camera camera = Camera.main;
 				foreach (GameObject o in Engine.objects.Where(o => o.activeSelf))
 				{
-					Vector3 p = o.transform.position;
-					Console.WriteLine("{0} {1} {2:0.##} {3:0.##} {4:0.##}", o.name, o.tag, p.x, p.y, p.z);
+					Vector3 p = o.transform.position, s = camera == null ? new Vector3() : camera.WorldToScreenPoint(p);
+					bool seen = s.z > 0 && s.x >= 0 && s.x < Screen.width && s.y >= 0 && s.y < Screen.height;
+					Console.WriteLine("{0} {1} {2:0.##} {3:0.##} {4:0.##}{5}", o.name, o.tag, p.x, p.y, p.z, seen ? string.Format(" screen {0:0} {1:0}", s.x, Screen.height - s.y) : "");
 				}
 				break;
 		}
@@ -78,6 +80,7 @@ public static class Program
 		GunHanddle guns = player.AddComponent<GunHanddle>();
 		guns.guns = Enumerable.Range(1, 4).Select(i => new GameObject("Gun" + i)).ToArray();
 		FPSInputController input = player.AddComponent<FPSInputController>();
+		player.AddComponent<Camera>();
 
 		MainGame game = new GameObject("Game").AddComponent<MainGame>();
 		game.buttonPause = Art<Texture>("paused");

@@ -233,6 +233,37 @@ namespace UnityEngine
 			}
 			return hitInfo.collider != null;
 		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance);
+		}
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+	}
+
+	// Looks along +z from its transform's position, with a 60 degree vertical field of view.
+	public class Camera : Behaviour
+	{
+		const float scale = Screen.height / 2 / 0.57735f;
+
+		public static Camera main { get { return Engine.objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null); } }
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			return new Ray(transform.position, new Vector3((position.x - Screen.width / 2) / scale, (position.y - Screen.height / 2) / scale, 1).normalized);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 d = position - transform.position;
+			return new Vector3(Screen.width / 2 + d.x / d.z * scale, Screen.height / 2 + d.y / d.z * scale, d.z);
+		}
 	}
 
 	public static class GUI
@@ -271,6 +302,9 @@ namespace UnityEngine
 	{
 		public static bool GetKeyDown(KeyCode key) { return Engine.keys.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown((KeyCode)System.Enum.Parse(typeof(KeyCode), name, true)); }
+		public static bool GetMouseButtonDown(int button) { return Engine.clicked; }
+		// Screen coordinates: origin bottom left.
+		public static Vector3 mousePosition { get { return new Vector3(Engine.mouse.x, Screen.height - Engine.mouse.y, 0); } }
 	}
 
 	public static class Application

@@ -15,6 +15,7 @@ public class GameTests
 	static string Play(int scene, int level, params string[] commands)
 	{
 		Console.SetOut(output = new StringWriter());
+		Global.isPause = false;
 		PlayerPrefs.SetInt("selectedLevel", level);
 		Engine.build = Program.Build;
 		Engine.Load(scene);
@@ -118,5 +119,45 @@ public class GameTests
 		Assert.NotEqual(objects, Run("wait 1", "objects"));
 		Assert.Contains("scene 2", Run("key Escape", "click 500 260"));
 		Assert.Contains("scene 0", Run("key Escape", "click 680 260"));
+	}
+
+	[Fact]
+	public void ATapKillsAnEnemyUnlessPausedAndNoneLeftClearsTheLevel()
+	{
+		PlayerPrefs.SetInt("unlockLevel", 1);
+		string[] enemy = Play(2, 1, "wait 0.1", "key Escape", "objects").Split('\n').First(line => line.Contains(" stag ")).Split(' ');
+		string tap = "click " + enemy[6] + " " + enemy[7];
+		Assert.Equal(1, Stags(Run(tap, "key Escape", "click 100 400", "objects")));
+		Assert.Contains("texture cleared", Run(tap, "screen"));
+		Assert.Contains("scene 1", Run("click 520 260"));
+		Assert.Equal(2, PlayerPrefs.GetInt("selectedLevel", 0));
+		Assert.Equal(2, PlayerPrefs.GetInt("unlockLevel", 0));
+	}
+
+	[Fact]
+	public void TheGunsButtonOpensTheSelectionWhereLockedGunsCannotBeChosen()
+	{
+		string screen = Play(2, 1, "click 740 30", "screen");
+		FPSInputController input = GameObject.Find("Player").GetComponent<FPSInputController>();
+		Assert.False(input.enabled);
+		Assert.Contains("button gun3 200 288 160 96", screen);
+		Assert.Contains("button lock 200 288 120 96", screen);
+		Run("click 450 200");
+		Assert.True(Global.selectGuns);
+		Assert.Contains("Gun1 ", Run("click 300 200", "objects"));
+		Assert.False(Global.selectGuns);
+		Assert.True(input.enabled);
+	}
+
+	[Fact]
+	public void ParatroopersDropOnTheAttackFourOnLevelTwoTwelveOnLevelThree()
+	{
+		Assert.DoesNotContain("Paratrooper1 ", Play(3, 2, "wait 30", "objects"));
+		string objects = Run("wait 15", "objects");
+		Assert.Contains("Paratrooper4 ", objects);
+		Assert.DoesNotContain("Paratrooper5 ", objects);
+		Assert.DoesNotContain("Parachute1 ", objects);
+		Assert.Contains("Parachute2 ", objects);
+		Assert.Contains("Paratrooper12 ", Play(3, 3, "wait 45", "objects"));
 	}
 }

@@ -36,7 +36,7 @@ public class GeneratePerachuteEnemies : MonoBehaviour {
 		}
 
 		if(selectedLevel == 2)
-			InvokeRepeating("generatePerachuteEnemieesLevelthree",0, 4f);
+			InvokeRepeating("generatePerachuteEnemiees",0, 4f);
 		else if(selectedLevel == 3)
 			InvokeRepeating("generatePerachuteEnemieesLevelthree",0, 4f);
 

@@ -24,4 +24,19 @@ public class GunHanddle : MonoBehaviour {
 		HideAllGuns();
 		guns[currentGun].SetActive(true);
 	}
+
+	// Update is called once per frame
+	void Update () {
+
+		if(Global.isPause || Global.attack || Global.isSucess || Global.selectGuns || !Input.GetMouseButtonDown(0))
+		{
+			return;
+		}
+
+		RaycastHit hit;
+		if(Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 100f) && hit.collider.tag == "stag")
+		{
+			Destroy(hit.collider.gameObject);
+		}
+	}
 }

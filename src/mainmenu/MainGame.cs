@@ -185,6 +185,11 @@ public class MainGame : MonoBehaviour {
 				Application.LoadLevel(0);
 			}
 		}
+		else if(!Global.selectGuns && GUI.Button(new Rect(Screen.width*0.88f , Screen.height*0.02f ,Screen.width*0.1f, Screen.height*0.12f),string.Empty,skin.customStyles[6]))
+		{
+			inputControler.enabled = false;
+			Global.selectGuns = true;
+		}
 		
 		if(Global.selectGuns)
 		{
@@ -227,7 +232,7 @@ public class MainGame : MonoBehaviour {
 			}
 			else
 			{
-				GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[10]);
+				GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[9]);
 				GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.6f ,Screen.width*0.15f, Screen.height*0.2f),string.Empty,skin.customStyles[11]);
 			}
 			
