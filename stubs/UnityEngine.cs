@@ -18,6 +18,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject(source.name + "(Clone)");
 			copy.tag = source.tag;
 			copy.transform.position = position;
+			// Copies of its components but the first, its Transform: the copy has its own.
 			foreach (Component component in source.components.Skip(1))
 			{
 				Component clone = (Component)component.MemberwiseClone();
