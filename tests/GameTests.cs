@@ -121,17 +121,19 @@ public class GameTests
 		Assert.Contains("scene 0", Run("key Escape", "click 680 260"));
 	}
 
-	[Fact]
-	public void ATapKillsAnEnemyUnlessPausedAndNoneLeftClearsTheLevel()
+	[Theory]
+	[InlineData(1, 2)]
+	[InlineData(3, 3)]
+	public void ATapKillsAnEnemyUnlessPausedAndNoneLeftClearsTheLevel(int unlocked, int unlockedAfter)
 	{
-		PlayerPrefs.SetInt("unlockLevel", 1);
+		PlayerPrefs.SetInt("unlockLevel", unlocked);
 		string[] enemy = Play(2, 1, "wait 0.1", "key Escape", "objects").Split('\n').First(line => line.Contains(" stag ")).Split(' ');
 		string tap = "click " + enemy[6] + " " + enemy[7];
 		Assert.Equal(1, Stags(Run(tap, "key Escape", "click 100 400", "objects")));
 		Assert.Contains("texture cleared", Run(tap, "screen"));
 		Assert.Contains("scene 1", Run("click 520 260"));
 		Assert.Equal(2, PlayerPrefs.GetInt("selectedLevel", 0));
-		Assert.Equal(2, PlayerPrefs.GetInt("unlockLevel", 0));
+		Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("unlockLevel", 0));
 	}
 
 	[Fact]
@@ -146,6 +148,12 @@ public class GameTests
 		Assert.True(Global.selectGuns);
 		Assert.Contains("Gun1 ", Run("click 300 200", "objects"));
 		Assert.False(Global.selectGuns);
+		Assert.True(input.enabled);
+		Run("click 740 30", "key Escape", "click 380 260");
+		Assert.True(input.enabled);
+		Global.gun4 = true;
+		Assert.Contains("Gun4 ", Run("click 740 30", "click 480 330", "objects"));
+		Global.gun4 = false;
 		Assert.True(input.enabled);
 	}
 

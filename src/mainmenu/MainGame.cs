@@ -74,6 +74,7 @@ public class MainGame : MonoBehaviour {
 			{
 				Global.isPause = !Global.isPause;
 				gunHanddler.showGuns();
+				inputControler.enabled = true;
 			}
 			
 			if(GUI.Button(new Rect(Screen.width*0.61f ,Screen.height*0.5f ,Screen.width*0.12f, Screen.height*0.1f),string.Empty,skin.customStyles[1]))
@@ -173,7 +174,10 @@ public class MainGame : MonoBehaviour {
 				
 				PlayerPrefs.SetInt("selectedLevel",selectedLevel+1);
 				PlayerPrefs.Save();	
-				PlayerPrefs.SetInt("unlockLevel",selectedLevel+1);
+				if(selectedLevel+1 > PlayerPrefs.GetInt("unlockLevel",1))
+				{
+					PlayerPrefs.SetInt("unlockLevel",selectedLevel+1);
+				}
 				PlayerPrefs.Save();
 				Application.LoadLevel(1);
 				
@@ -210,6 +214,8 @@ public class MainGame : MonoBehaviour {
 			{
 				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.35f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[8])|| Input.GetKeyDown((KeyCode.F1)))
 				{
+					inputControler.enabled = true;
+					gunHanddler.showGuns();
 					gunHanddle.SwitchGun(1);
 					Global.selectGuns = false;
 				}
@@ -241,6 +247,8 @@ public class MainGame : MonoBehaviour {
 				print("gi=un 4");
 				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[10]) || Input.GetKeyDown((KeyCode.F3)))
 				{
+					inputControler.enabled = true;
+					gunHanddler.showGuns();
 					gunHanddle.SwitchGun(3);
 					Global.selectGuns = false;
 				}
