@@ -116,7 +116,7 @@ public class GeneratePoints : MonoBehaviour {
 		}
 		Global.enemyCounter++;
 		GameObject go = Instantiate(generateObject, generatingPoints[Random.Range(0,totalGenPoints)].transform.position, Quaternion.identity)as GameObject;
-		PatrolBehavior movement = go.GetComponent<PatrolBehavior>() as PatrolBehavior;
+		PatrolBehavior movement = go.GetComponent<PatrolBehavior>();
 		movement.patrolPoints = patrolPoints[Random.Range(0,patrolPoints.Length)].points;
 		movement.patrolWalkAnimationList = walkAnimationList;
 		movement.patrolWalkSpeed = walkSpeed;
@@ -218,7 +218,7 @@ public class GeneratePoints : MonoBehaviour {
 	
 	void WalkAndRun () {
 		GameObject go = Instantiate(generateObject, generatingPoints[Random.Range(0,generatingPoints.Length)].transform.position, Quaternion.identity)as GameObject;
-		PatrolBehavior movement = go.GetComponent<PatrolBehavior>() as PatrolBehavior;
+		PatrolBehavior movement = go.GetComponent<PatrolBehavior>();
 		movement.patrolPoints = patrolPoints[Random.Range(0,patrolPoints.Length)].points;
 		
 		if(Random.Range(0,2) == 1)

@@ -53,7 +53,7 @@ public class MainGame : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		gunHanddler = GameObject.Find ("Player").GetComponent<GunHanddle>() as GunHanddle;
+		gunHanddler = GameObject.Find ("Player").GetComponent<GunHanddle>();
 		selectedLevel = PlayerPrefs.GetInt("selectedLevel",1);
 		//play bomb sound
 		InvokeRepeating("bombBlast",0, 3.0f);
@@ -68,7 +68,7 @@ public class MainGame : MonoBehaviour {
 		if(Global.isPause)
 		{
 			gunHanddler .HideAllGuns();
-			GUI.DrawTexture(new Rect(new Rect(0, 0, Screen.width, Screen.height)), buttonPause);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), buttonPause);
 			
 			if(GUI.Button(new Rect(Screen.width*0.42f , Screen.height*0.5f ,Screen.width*0.12f, Screen.height*0.1f),string.Empty,skin.customStyles[5]))
 			{
@@ -108,7 +108,7 @@ public class MainGame : MonoBehaviour {
 		{
 			
 			print ("game over !!!!!!");
-			GUI.DrawTexture(new Rect(new Rect(0, 0, Screen.width, Screen.height)), gameOverBg);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), gameOverBg);
 			
 			if(GUI.Button(new Rect(Screen.width*0.42f , Screen.height*0.5f ,Screen.width*0.12f, Screen.height*0.1f),string.Empty,skin.customStyles[5]))
 			{
@@ -147,7 +147,7 @@ public class MainGame : MonoBehaviour {
 		
 		else if(Global.isSucess)
 		{
-			GUI.DrawTexture(new Rect(new Rect(0, 0, Screen.width, Screen.height)), buttonCleared);
+			GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), buttonCleared);
 			if(GUI.Button(new Rect(Screen.width*0.42f ,Screen.height*0.5f ,Screen.width*0.12f, Screen.height*0.1f),string.Empty,skin.customStyles[1]) || Input.GetKeyDown("a"))
 			{
 				print ("Restart...");
@@ -199,9 +199,9 @@ public class MainGame : MonoBehaviour {
 		{
 			gunHanddler.HideAllGuns();
 			
-			GUI.DrawTexture(new Rect(new Rect(Screen.width*0.2f, Screen.height*0.2f, Screen.width*0.6f, Screen.height*0.7f)), gunsbg);
+			GUI.DrawTexture(new Rect(Screen.width*0.2f, Screen.height*0.2f, Screen.width*0.6f, Screen.height*0.7f), gunsbg);
 			
-			if(GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.35f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[7])|| Input.GetKeyDown((KeyCode.F1)))
+			if(GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.35f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[7])|| Input.GetKeyDown(KeyCode.F1))
 			{
 				print ("gun1");
 				inputControler.enabled = true;
@@ -212,7 +212,7 @@ public class MainGame : MonoBehaviour {
 			
 			if(Global.gun2)
 			{
-				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.35f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[8])|| Input.GetKeyDown((KeyCode.F1)))
+				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.35f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[8])|| Input.GetKeyDown(KeyCode.F1))
 				{
 					inputControler.enabled = true;
 					gunHanddler.showGuns();
@@ -228,7 +228,7 @@ public class MainGame : MonoBehaviour {
 			
 			if(Global.gun3)
 			{
-				if(GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[9]) || Input.GetKeyDown((KeyCode.F2)))
+				if(GUI.Button(new Rect(Screen.width*0.25f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[9]) || Input.GetKeyDown(KeyCode.F2))
 				{
 					inputControler.enabled = true;
 					gunHanddler.showGuns();
@@ -245,7 +245,7 @@ public class MainGame : MonoBehaviour {
 			if(Global.gun4)
 			{
 				print("gi=un 4");
-				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[10]) || Input.GetKeyDown((KeyCode.F3)))
+				if(GUI.Button(new Rect(Screen.width*0.5f , Screen.height*0.6f ,Screen.width*0.2f, Screen.height*0.2f),string.Empty,skin.customStyles[10]) || Input.GetKeyDown(KeyCode.F3))
 				{
 					inputControler.enabled = true;
 					gunHanddler.showGuns();
