@@ -3,14 +3,12 @@ using UnityEngine;
 public class RemoveParachot : MonoBehaviour {
 
 	public GameObject parachot;
-	private RemoveParachot removeParachot;
 	public string terrainTag = "scene";
 	private float distToGround;
 	public float distanceFromGround = 0.4f;		
 	// Use this for initialization
 	void Start () {
 	
-		removeParachot = this;
 	}
 	
 	// Update is called once per frame
@@ -18,7 +16,7 @@ public class RemoveParachot : MonoBehaviour {
 			if(IsGrounded() && parachot != null)
 			{
 				Destroy(parachot);
-				Destroy(removeParachot);
+				Destroy(this);
 			}
 	}
 	
