@@ -25,7 +25,7 @@ public class GeneratePoints : MonoBehaviour {
 	public Material skb5;
 	
 	int totalGenPoints;
-	float deerGenerateTime = 7.0f;
+	float enemyGenerateTime = 7.0f;
 	
 	void Awake(){
 		
@@ -33,48 +33,48 @@ public class GeneratePoints : MonoBehaviour {
 		Global.enemyCounter = 0;
 		if(selectedLevel == 1){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 2){
 			
 			print ("level2");
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 3){
 			
 			print ("level3");
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 4){
 			
 			print ("level4");
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 5){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 6){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 7){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 8){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 9){
 			
 			print ("9");
 			secondGenerateObject.SetActive(true);
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 		else if(selectedLevel == 10){
 			
-			InvokeRepeating("WalkOnAtATime",0, deerGenerateTime);
+			InvokeRepeating("WalkOnAtATime",0, enemyGenerateTime);
 		}
 	}
 	

@@ -8,7 +8,7 @@ public class HealthBar : MonoBehaviour {
 	public Texture2D fgImage;
 	public GUISkin sking;
 	public float healthBarLength;
-	private bool isTrue;
+	private bool isGameOver;
 	public Texture gameOver;
 	public GameObject EnergyLowsound;
 	private int selectedLevel;
@@ -74,7 +74,7 @@ public class HealthBar : MonoBehaviour {
 		{
 			curHealth = 0f;
 			print ("health bar Zero ");
-			isTrue = true;
+			isGameOver = true;
 			Global.attack = true;
 			Global.ads = true;
 			

@@ -14,7 +14,7 @@ public class MainGame : MonoBehaviour {
 	public static bool sucess;
 	public GunHanddle gunHanddle;
 	public FPSInputController inputControler;
-	private bool isTrue;
+	private bool isNextLevel;
 	public BombBlast blst;
 	public Texture gunsbg;
 
@@ -29,7 +29,7 @@ public class MainGame : MonoBehaviour {
 	
 	private int totalGenPoints;
 	public GameObject other,sound;
-	private int Check = 1;
+	private int currentLevel = 1;
 
 	void Awake()
 	{
@@ -59,7 +59,7 @@ public class MainGame : MonoBehaviour {
 		InvokeRepeating("bombBlast",0, 3.0f);
 		InvokeRepeating("playFireSound",0, 1f);
 		InvokeRepeating("changeGun",0, 1f);
-		Check = PlayerPrefs.GetInt("selectedLevel",1);
+		currentLevel = PlayerPrefs.GetInt("selectedLevel",1);
 		StartApptInitialize();
 	}
 	
@@ -83,7 +83,7 @@ public class MainGame : MonoBehaviour {
 				
 				Global.isPause = false;
 				Global.isSucess = false;
-				if(Check == 1)
+				if(currentLevel == 1)
 				{
 					Application.LoadLevel(2);
 				}
@@ -123,7 +123,7 @@ public class MainGame : MonoBehaviour {
 				print ("Restart...");
 				Global.attack = false;
 				Load();
-				if(Check == 1)
+				if(currentLevel == 1)
 				{
 					Application.LoadLevel(2);
 				}
@@ -154,7 +154,7 @@ public class MainGame : MonoBehaviour {
 				
 				Global.isPause = false;
 				Global.isSucess = false;
-				if(Check == 1)
+				if(currentLevel == 1)
 				{
 					Application.LoadLevel(2);
 				}
@@ -169,7 +169,7 @@ public class MainGame : MonoBehaviour {
 			if(GUI.Button(new Rect(Screen.width*0.61f ,Screen.height*0.5f ,Screen.width*0.12f, Screen.height*0.1f),string.Empty,skin.customStyles[0]) || Input.GetKeyDown("n"))
 			{
 				print ("next level...");
-				isTrue = true;
+				isNextLevel = true;
 				Global.isSucess = false;
 				
 				PlayerPrefs.SetInt("selectedLevel",selectedLevel+1);
@@ -270,7 +270,7 @@ public class MainGame : MonoBehaviour {
 		
 		if(stags.Length == 0)
 		{
-			if(!isTrue)
+			if(!isNextLevel)
 			{
 				Global.isSucess = true;
 			}
