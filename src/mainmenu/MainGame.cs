@@ -35,7 +35,7 @@ public class MainGame : MonoBehaviour {
 	{
 		Global.isSucess = false;
 		Global.attack = false;
-		HealthBar.curHealth = 100;
+		HealthBar.curHealth = HealthBar.maxHealth;
 		Global.selectGuns = false;
 		Global.attackOnPlayer = false;
 	}	
